@@ -1,0 +1,9 @@
+/*
+ * The settings sheet; the game reads no rows of it yet.
+ */
+namespace DataTypes {
+	public class SheetSettings {
+		public void Init() {}
+	}
+
+}
