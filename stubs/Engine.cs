@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Unity engine, the host that loads the game's scripts; it is not part of the
- * game. The frame loop (Awake on AddComponent, Start before the first Update, Update, coroutines)
+ * game. The frame loop (Start before the first Update, Update, coroutines)
  * and the clock and input that whatever plays the host's part sets.
  */
 using System.Collections;
