@@ -90,8 +90,16 @@ public static class Host
     /// </summary>
     public static void Click(MagicCard card)
     {
-        var p = Camera.main.WorldToScreenPoint(card.obj.transform.position);
+        var p = ScreenPosition(card);
         Click(p.x, p.y);
+    }
+
+    /// <summary>
+    /// Where the centre of this card is on the screen.
+    /// </summary>
+    public static Vector3 ScreenPosition(MagicCard card)
+    {
+        return Camera.main.WorldToScreenPoint(card.obj.transform.position);
     }
 
     /// <summary>

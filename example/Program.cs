@@ -4,7 +4,6 @@
  */
 using System;
 using System.Globalization;
-using UnityEngine;
 
 public static class Program
 {
@@ -36,7 +35,7 @@ public static class Program
             {
                 foreach (var card in Host.Cards())
                 {
-                    var p = Camera.main.WorldToScreenPoint(card.obj.transform.position);
+                    var p = Host.ScreenPosition(card);
                     Console.WriteLine("card " + card.id + " at " + Math.Round(p.x) + " " + Math.Round(p.y)
                         + (card.back.activeSelf ? " back" : " face") + (card.removed ? " removed" : ""));
                 }

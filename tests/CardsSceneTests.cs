@@ -2,7 +2,6 @@
  * Plays rounds through CardsScene on the scene that the example builds.
  */
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -68,7 +67,7 @@ public class CardsSceneTests
         Player.player.pause = true;
         Host.Click(card);
         Player.player.pause = false;
-        var p = Camera.main.WorldToScreenPoint(card.obj.transform.position);
+        var p = Host.ScreenPosition(card);
         Host.Click(p.x, 1080 * 0.11f);
         Assert.Empty(Host.Sounds());
         Assert.DoesNotContain(Host.Cards(), FaceUp);
