@@ -54,8 +54,12 @@ namespace UnityEngine
             foreach (var o in GameObject.Active(Transform.roots))
             {
                 var c = o.GetComponent<BoxCollider2D>();
-                var box = c == null ? default : o.transform.Box(c.size);
-                if (c != null && origin.x >= box.min.x && origin.x <= box.max.x && origin.y >= box.min.y && origin.y <= box.max.y)
+                if (c == null)
+                {
+                    continue;
+                }
+                var box = o.transform.Box(c.size);
+                if (origin.x >= box.min.x && origin.x <= box.max.x && origin.y >= box.min.y && origin.y <= box.max.y)
                 {
                     hit.collider = c;
                 }
