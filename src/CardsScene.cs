@@ -75,7 +75,7 @@ public class CardsScene : MonoBehaviour {
         front.gameObject.SetActive(false);
         img = new List<GameObject>();
         // Collects the templates card_1, card_2, ... in order and stops at the first gap, so each
-        // template's list index is the pair id that AddCartAt uses.
+        // template's list index is the pair id that AddCardAt uses.
         for (int i = 1; i < 50; ++i)
         {
             var t = transform.Find("card_" + i);
@@ -195,7 +195,7 @@ public class CardsScene : MonoBehaviour {
         {
             for (int x = 0; x < cardsX; ++x)
             {
-                AddCartAt(pos, index / 2);
+                AddCardAt(pos, index / 2);
                 ++index; // next
                 if (index / 2 >= img.Count) // loop
                 {
@@ -295,7 +295,7 @@ public class CardsScene : MonoBehaviour {
     /// Builds one card from clones of the front, the back and the face template for id, adds a 2 by
     /// 3 collider so clicks can hit it, and adds it to the container and to cards.
     /// </summary>
-    MagicCard AddCartAt(Vector3 pos, int id)
+    MagicCard AddCardAt(Vector3 pos, int id)
     {
         var card = new MagicCard();
         card.id = id;
