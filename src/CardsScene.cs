@@ -453,8 +453,7 @@ public class CardsScene : MonoBehaviour {
                                     // at that moment.
                                     if (card.id != firstFlip.id) {
                                         autoFlip = 1f;
-                                        var time = 1f;
-                                        StartCoroutine(waitThenCallback(time,
+                                        StartCoroutine(waitThenCallback(1f,
                                         () => {
                                             AudioManager.Sfx("card_wrong");
                                         }));
