@@ -467,10 +467,10 @@ public class CardsScene : MonoBehaviour {
                                         firstFlip = null;
                                         StartCoroutine(waitThenCallback(0.5f,
                                         () => {
-                                            (card1.front.GetComponent<SpriteRenderer>()).sortingOrder = 1000;
-                                            (card1.img.GetComponent<SpriteRenderer>()).sortingOrder = 1001;
-                                            (card.front.GetComponent<SpriteRenderer>()).sortingOrder = 1002;
-                                            (card.img.GetComponent<SpriteRenderer>()).sortingOrder = 1003;
+                                            card1.front.GetComponent<SpriteRenderer>().sortingOrder = 1000;
+                                            card1.img.GetComponent<SpriteRenderer>().sortingOrder = 1001;
+                                            card.front.GetComponent<SpriteRenderer>().sortingOrder = 1002;
+                                            card.img.GetComponent<SpriteRenderer>().sortingOrder = 1003;
                                             card1.removed = true;
                                             card.removed = true;
                                             AudioManager.Sfx("found");
